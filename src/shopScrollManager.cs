@@ -825,7 +825,7 @@ public class shopScrollManager : MonoBehaviour
 
                 buyText.text = rocketChanceCost.ToString();
                 productNameText.text = rocketChn_Title;
-                productDescrText.text = (3 + PlayerPrefs.GetInt("RocketChance")) + "%\n+ 1%";
+                productDescrText.text = (4 + PlayerPrefs.GetInt("RocketChance")) + "%\n+ 1%";
                 if (PlayerPrefs.GetInt("RocketChance") >= 5)
                 {
                     buyText.text = "-";
@@ -840,7 +840,7 @@ public class shopScrollManager : MonoBehaviour
 
                 buyText.text = shieldChanceCost.ToString();
                 productNameText.text = shieldChn_Title;
-                productDescrText.text = (2 + PlayerPrefs.GetInt("ShieldChance")) + "%\n+ 1%";
+                productDescrText.text = (3 + PlayerPrefs.GetInt("ShieldChance")) + "%\n+ 1%";
                 if (PlayerPrefs.GetInt("ShieldChance") >= 5)
                 {
                     buyText.text = "-";

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Only the type of powerupManager's serialized field; nothing calls it.
+public class TerrainPositioner : MonoBehaviour {
+}
