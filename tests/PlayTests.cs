@@ -325,4 +325,47 @@ public class PlayTests : SceneTest
         Wait(0.06f);
         Assert.NotNull(Find("KillScreen"));
     }
+
+    [Fact]
+    public void OfferWaitsForTheMultiplier()
+    {
+        Begin();
+        Transform offer = Find("PowerupOffer").transform;
+        score.powerupMultiplier = 7;
+        score.AddScore(0f, 2500);
+        score.powerupMultiplier = 1;
+        score.AddScore(0f, 1500);
+        Wait(0.6f);
+        Assert.Equal(0f, offer.localScale.x);
+        score.AddScore(0f, 1000);
+        Wait(0.6f);
+        Near(0.8f, offer.localScale.x);
+    }
+
+    [Fact]
+    public void SecondWaterContactDoesNothingMore()
+    {
+        Begin();
+        Touch("Player", "coin");
+        Touch("Player", "water");
+        Touch("Player", "water");
+        Touch("Player", "lava");
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalCoins"));
+        Assert.Equal((1, 0), (Count("waterDieEffect(Clone)"), Count("lavaDieEffect(Clone)")));
+    }
+
+    [Fact]
+    public void BonusLabelFollowsTheSavedLanguage()
+    {
+        PlayerPrefs.SetString("Language", "tr");
+        Begin();
+        Touch("Player", "hiddenPath");
+        Assert.StartsWith("Gizli geçit!", Text("BonusText"));
+        GameScene.Exit(player, Find("miss"));
+        Assert.StartsWith("Ucuz atlattın!", Text("BonusText"));
+        PlayerPrefs.DeleteAll();
+        Find("BonusText").GetComponent<TMPro.TextMeshProUGUI>().text = "";
+        GameScene.Exit(player, Find("miss"));
+        Assert.Equal(("", 1100), (Text("BonusText"), score.currentScore));
+    }
 }

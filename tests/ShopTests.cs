@@ -158,4 +158,31 @@ public class ShopTests : SceneTest
         Near(1f, Find("page0").transform.localScale.x);
         Near(1.2f, Find("page1").transform.localScale.x);
     }
+
+    [Fact]
+    public void CostsAndMaxAtLevelFive()
+    {
+        PlayerPrefs.SetInt("TotalCoins", 100000);
+        PlayerPrefs.SetInt("MagnetLevel", 7);
+        PlayerPrefs.SetInt("RocketLevel", 2);
+        PlayerPrefs.SetInt("RocketChance", 5);
+        Open();
+        Assert.Equal(5, PlayerPrefs.GetInt("MagnetLevel"));
+        Assert.Equal(("MAX", "MAX", false), (Text("magnetUpg_tag"), Text("magnetUpg_DescrTMP"), On("magnetUpg_tagButton")));
+        Assert.Equal(("MAX", false), (Text("rocketChn_tag"), On("rocketChn_tagButton")));
+        Assert.Equal(("11000", true), (Text("rocketUpg_tag"), On("rocketUpg_tagButton")));
+        Assert.Equal(("-", "MAX!", false), (Text("buyText"), Text("productDescrText"), On("BuyButton")));
+        scene.Click(shop, "goToPageOnClick", "3");
+        Wait(0.04f);
+        Assert.Equal(("6%\n+ 2%", true), (Text("productDescrText"), On("BuyButton")));
+        scene.Click(shop, "goToPageOnClick", "4");
+        Wait(0.04f);
+        Assert.Equal(("MAX!", false), (Text("productDescrText"), On("BuyButton")));
+        PlayerPrefs.SetInt("RocketChance", 1);
+        Wait(0.02f);
+        Assert.Equal("5%\n+ 1%", Text("productDescrText"));
+        scene.Click(shop, "goToPageOnClick", "5");
+        Wait(0.02f);
+        Assert.Equal("4%\n+ 1%", Text("productDescrText"));
+    }
 }
