@@ -47,7 +47,7 @@ public static class Program
             {
                 GameObject obj = GameObject.Find(part[1]);
                 if (obj == null) return "unknown object " + part[1];
-                scene.Click(obj, part[2], part.Length > 3 ? part[3] : null);
+                if (!scene.Click(obj, part[2], part.Length > 3 ? part[3] : null)) return "button off | " + State(scene);
                 break;
             }
             case "show" when part.Length == 2:

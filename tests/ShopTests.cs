@@ -169,6 +169,8 @@ public class ShopTests : SceneTest
         Open();
         Assert.Equal(5, PlayerPrefs.GetInt("MagnetLevel"));
         Assert.Equal(("MAX", "MAX", false), (Text("magnetUpg_tag"), Text("magnetUpg_DescrTMP"), On("magnetUpg_tagButton")));
+        Assert.False(scene.Click(shop, "buyUpgMagnet"));
+        Assert.Equal((5, 100000), (PlayerPrefs.GetInt("MagnetLevel"), PlayerPrefs.GetInt("TotalCoins")));
         Assert.Equal(("MAX", false), (Text("rocketChn_tag"), On("rocketChn_tagButton")));
         Assert.Equal(("11000", true), (Text("rocketUpg_tag"), On("rocketUpg_tagButton")));
         Assert.Equal(("-", "MAX!", false), (Text("buyText"), Text("productDescrText"), On("BuyButton")));
