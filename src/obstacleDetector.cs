@@ -99,9 +99,9 @@ public class obstacleDetector : MonoBehaviour {
         }
 
         //collisions with cars
-        if (this.gameObject.name == "Player" && other.name == "carCollision") {
+        if (this.gameObject.name == "Player" && other.name == "carCollision" && !isKilled) {
             // Car hits are checked outside the isScriptActive guard, so they still fire while that
-            // flag is off.
+            // flag is off, but not once the player has been killed.
             hitSound.Play();
             killPlayer("car");
         }

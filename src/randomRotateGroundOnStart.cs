@@ -3,7 +3,7 @@ using UnityEngine;
 public class randomRotateGroundOnStart : MonoBehaviour {
     float ret = 0;
     void Start() {
-        transform.rotation = Quaternion.Euler(-90, generateRandom(), transform.rotation.z);
+        transform.rotation = Quaternion.Euler(-90, generateRandom(), transform.eulerAngles.z);
     }
 
     float generateRandom() {

@@ -312,7 +312,8 @@ public class scoreManager : MonoBehaviour
     }
     /// <summary>
     /// Reads the starting number from the label itself, so the label must hold a plain integer;
-    /// overlapping counts just carry on from whatever is shown.
+    /// a count stops once a newer award changes the score, and the newer count carries on from
+    /// whatever is shown.
     /// </summary>
     IEnumerator countToInSeconds(float delay, TextMeshProUGUI textObject, int to, float seconds)
     {
@@ -324,7 +325,7 @@ public class scoreManager : MonoBehaviour
 
         if(from < to)
         {
-            for (var i = from; value < to; i++)
+            for (var i = from; value < to && to == currentScore; i++)
             {
                 // Adds up to 1 after `seconds` of frame time, so the count always finishes in
                 // about that long. Example: 0 to 500 over 0.5s with 0.1s frames gives 100, 200,
@@ -343,7 +344,7 @@ public class scoreManager : MonoBehaviour
         }
         else
         {
-            for (var i = from; value > to; i++)
+            for (var i = from; value > to && to == currentScore; i++)
             {
                 multiplier += Time.deltaTime / seconds;
                 // Floor is the mirror of Ceil for counting down.

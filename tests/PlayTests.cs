@@ -266,6 +266,11 @@ public class PlayTests : SceneTest
         Assert.True(Find("ScoreText").transform.localScale.x > 1.2f);
         Wait(1.3f);
         Assert.Equal("1000", Text("ScoreText"));
+        score.AddScore(0f, 1000);
+        Wait(0.5f);
+        score.AddScore(0.5f, 300);
+        Wait(2.5f);
+        Assert.Equal("2300", Text("ScoreText"));
     }
 
     [Fact]
