@@ -9,7 +9,7 @@ public class powerupManager : MonoBehaviour {
     public levelGenerator levelGnt;
     [SerializeField] private TerrainPositioner terrainSpawner;
 
-    private int idl;
+    private int temperatureLoopID;
     public int flyDistance;
     private int rocketLvl;
     private int followerCount;
@@ -145,14 +145,14 @@ public class powerupManager : MonoBehaviour {
     /// </summary>
     float flyAnimation(float delay) {
         //the camera moves to right
-        LeanTween.moveX(Camera.main.gameObject, transform.position.x + (flyDistance * 3f), (float)2 + rocketLvl).
+        LeanTween.moveX(Camera.main.gameObject, transform.position.x + (flyDistance * 3f), 2f + rocketLvl).
         setEaseInCubic().setDelay(delay);
 
         //the player moves to right
-        LeanTween.moveX(gameObject, transform.position.x + (flyDistance * 3f), (float)2 + rocketLvl).
+        LeanTween.moveX(gameObject, transform.position.x + (flyDistance * 3f), 2f + rocketLvl).
         setEaseInCubic().setDelay(delay);
 
-        return ((float)2 + rocketLvl + delay);
+        return (2f + rocketLvl + delay);
     }
 
     void landAnimation(float delay, float duration) {
@@ -258,7 +258,7 @@ public class powerupManager : MonoBehaviour {
             //trail for rocket
             ParticleSystem.MainModule trailMain = playerRocketTrail.main;
             // Level 1 gives 2 + 2 * 3 = 8 s of trail.
-            trailMain.duration = (float)2 + 2 * (2 + rocketLvl);
+            trailMain.duration = 2f + 2 * (2 + rocketLvl);
             playerRocketTrail.Play();
 
             //animation for powerup
@@ -310,17 +310,17 @@ public class powerupManager : MonoBehaviour {
             
 
             var post = Camera.main.GetComponent<PostProcessingBehaviour>();
-            var m_profile = post.profile;
-            var colorGrd = m_profile.colorGrading.settings;
+            var profile = post.profile;
+            var colorGrd = profile.colorGrading.settings;
             
             // The ping-pong starts only if it is not already running, so a second pickup cannot
             // stack a loop whose id would be lost.
-            if(!LeanTween.isTweening(idl)) {
-                idl = LeanTween.value(-60f, 60f, .4f).setLoopPingPong().setOnUpdate((float val) => {
+            if(!LeanTween.isTweening(temperatureLoopID)) {
+                temperatureLoopID = LeanTween.value(-60f, 60f, .4f).setLoopPingPong().setOnUpdate((float val) => {
                     // Temperature swings between -60 and 60, one leg every 0.4 s, for as long as
                     // the shield lasts.
                     colorGrd.basic.temperature = val;
-                    m_profile.colorGrading.settings = colorGrd;
+                    profile.colorGrading.settings = colorGrd;
                 }).id;
             }
 
@@ -337,9 +337,9 @@ public class powerupManager : MonoBehaviour {
                 shieldSlider.gameObject.SetActive(false);
                 // Stopping the loop before resetting to 0 keeps it from writing the temperature
                 // again afterwards.
-                LeanTween.cancel(idl);
+                LeanTween.cancel(temperatureLoopID);
                 colorGrd.basic.temperature = 0f;
-                m_profile.colorGrading.settings = colorGrd;
+                profile.colorGrading.settings = colorGrd;
                 sirenSound.volume = 0f;
 
             }).id;
