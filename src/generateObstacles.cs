@@ -11,10 +11,10 @@ public class generateObstacles : MonoBehaviour {
         for (int i = 0; i < positions.Length;i++)
         {
             // Integer Random.Range excludes the maximum, so every obstacle index can be chosen.
-            int w = Random.Range(0,obstacles.Length);
-            var op = Instantiate(obstacles[w], transform.position + positions[i], Quaternion.identity) as GameObject;
+            int obstacleIndex = Random.Range(0,obstacles.Length);
+            var obstacle = Instantiate(obstacles[obstacleIndex], transform.position + positions[i], Quaternion.identity);
 
-            op.transform.parent = transform;
+            obstacle.transform.parent = transform;
         }
 
 
