@@ -284,8 +284,6 @@ public class scoreManager : MonoBehaviour
 
     public void buyPowerup(int i) //buy and instantiate powerup
     {
-        int totalCoins = PlayerPrefs.GetInt("TotalCoins");
-
         // All buttons are disabled first, so only one powerup can be bought per offer. An index
         // outside 1 to 3 spawns nothing and charges nothing.
         buyMagnetButton.interactable = false;
