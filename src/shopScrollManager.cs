@@ -1250,11 +1250,11 @@ public class shopScrollManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 'a' is a scroll snap page index and uses the same numbering as checkPage.
+    /// pageIndex is a scroll snap page index and uses the same numbering as checkPage.
     /// </summary>
-    public void goToPageOnClick(int a)
+    public void goToPageOnClick(int pageIndex)
     {
-        myScrollSnap.GoToScreen(a);
+        myScrollSnap.GoToScreen(pageIndex);
     }
 
     
